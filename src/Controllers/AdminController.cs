@@ -1,0 +1,220 @@
+using velmeLio.Models;
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.Mvc;
+using System.Globalization;
+using Ninject;
+using Ninject.Modules;
+using Ninject.Syntax;
+
+namespace velmeLio.Controllers
+{
+    public class AdminController : Controller
+    {
+        IteacherRepository teacherRepo;
+        IstudentRepository studentRepo;
+
+        public AdminController(IteacherRepository repoT, IstudentRepository repoS)
+        {
+            teacherRepo = repoT;
+            studentRepo = repoS;
+        }
+
+        public ActionResult Admin()
+        {
+            ViewBag.Teachers = this.teacherRepo.getAllTeachersList();
+            ViewBag.Students = this.studentRepo.getAllStudentsList();
+            return View();
+        }
+
+        public ActionResult Manage()
+        {
+            ViewBag.Teachers = this.teacherRepo.getAllTeachersList();
+            ViewBag.Students = this.studentRepo.getAllStudentsList();
+            return View();
+        }
+
+        ////Add Teacher Function after taking info through form
+        [HttpPost]
+        public ActionResult AddTeacher()
+        {
+            Teacher teach = new Teacher();
+            String tName = Request["InputNameTeacher"];
+            String tEmail = Request["InputEmailTeacher"];
+            String tPass = Request["InputPassTeacher"];
+            String tGender = Request.Form["Gender"];
+            ////make the Name in TitleCase
+            TextInfo info = new CultureInfo("en-US", false).TextInfo;
+            tName = info.ToTitleCase(tName);
+            teach.name = tName;
+            teach.email = tEmail;
+            teach.password = tPass;
+            teach.gender = tGender;
+            this.teacherRepo.addTeacher(teach);
+            return RedirectToAction("Admin");
+        }
+
+        ////Add Student Function after taking info through form
+        [HttpPost]
+        public ActionResult AddStudent()
+        {
+            Student stud = new Student();
+            String sName = Request["InputNameS"];
+            String sEmail = Request["InputEmailS"];
+            String sPass = Request["InputPassS"];
+            ////make the Name in TitleCase
+            TextInfo info = new CultureInfo("en-US", false).TextInfo;
+            sName = info.ToTitleCase(sName);
+            stud.name = sName;
+            stud.email = sEmail;
+            stud.password = sPass;
+            this.studentRepo.addStudent(stud);
+            return RedirectToAction("Admin");
+        }
+
+        ////deletes the student
+        public ActionResult DeleteStudent(int id)
+        {
+            this.studentRepo.deleteStudent(id);
+            return RedirectToAction("Manage");
+        }
+
+        ////deletes the teacher
+        public ActionResult DeleteTeacher(int id)
+        {
+            this.teacherRepo.DeleteTeacher(id);
+            return RedirectToAction("Manage");
+        }
+
+        ////checks email for teacher
+        public JsonResult checkEmailTeacher(string input)
+        {
+            if (input == "admin@university.example")
+            {
+               return Json("*NOT AVAILABLE", JsonRequestBehavior.AllowGet);
+            }
+            else
+            {
+                string msg;
+                List<Teacher> jay = new List<Teacher>();
+                jay = this.teacherRepo.getAllTeachersList();
+                foreach (Teacher t in jay)
+                {
+                    if (t.email == input)
+                    {
+                        msg = "*NOT AVAILABLE";
+                        return Json(msg, JsonRequestBehavior.AllowGet);
+                    }
+                }
+                msg = "*AVAILABLE";
+                return Json(msg, JsonRequestBehavior.AllowGet);
+            }
+        }
+        
+        ////checks email for student
+        public JsonResult checkEmailStudent(string input)
+        {
+            if (input == "admin@university.example")
+            {
+                return Json("*NOT AVAILABLE", JsonRequestBehavior.AllowGet);
+            }
+            else
+            {
+                string msg;
+                List<Student> jay = new List<Student>();
+                jay = this.studentRepo.getAllStudentsList();
+                foreach (Student s in jay)
+                {
+                    if (s.email == input)
+                    {
+                        msg = "*NOT AVAILABLE";
+                        return Json(msg, JsonRequestBehavior.AllowGet);
+                    }
+                }
+                msg = "*AVAILABLE";
+                return Json(msg, JsonRequestBehavior.AllowGet);
+            }
+        }
+
+        ////get teachers by name
+        public JsonResult getTeachersByName(string name)
+        {
+            TextInfo info = new CultureInfo("en-US", false).TextInfo;
+            ////make the Name in TitleCase
+            name = info.ToLower(name);
+            name = info.ToTitleCase(name);
+            List<Teacher> jay = new List<Teacher>();
+            List<Teacher> mine = new List<Teacher>();
+            ////get teacher's details
+            jay = this.teacherRepo.getAllTeachersList();
+            ////find exact match against name
+            foreach (Teacher t in jay)
+            {
+                if (t.name == name)
+                {
+                    Teacher tea = new Teacher(t.Id, t.name, t.email, t.password, t.gender);
+                    mine.Add(tea);
+                }
+            }
+            ////return them in Json format
+            return Json(mine, JsonRequestBehavior.AllowGet);
+        }
+
+        ////get students by name
+        public JsonResult getStudentsByName(string name)
+        {
+            TextInfo info = new CultureInfo("en-US", false).TextInfo;
+            ////make the Name in TitleCase
+            name = info.ToLower(name);
+            name = info.ToTitleCase(name);
+            List<Student> jay = new List<Student>();
+            List<Student> mine = new List<Student>();
+            ////get student's details
+            jay = this.studentRepo.getAllStudentsList();
+            ////find exact match against name
+            foreach (Student t in jay)
+            {
+                if (t.name == name)
+                {
+                    Student tea = new Student(t.Id, t.name, t.email, t.password);
+                    mine.Add(tea);
+                }
+            }
+            ////return them in Json format
+            return Json(mine, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult getAllStudents()
+        {
+            List<Student> students = new List<Student>();
+            List<Student> arr = new List<Student>();
+            students = this.studentRepo.getAllStudentsList();
+
+            ////re-initalizing each time because previous are saved by reference
+            Student stuD;
+            foreach (Student s in students)
+            {
+                stuD = new Student(s.Id, s.name, s.email, s.password);
+                arr.Add(stuD);
+            }
+            return Json(arr, JsonRequestBehavior.AllowGet);         
+        }
+
+        public JsonResult getAllTeachers()
+        {
+            List<Teacher> teachers = new List<Teacher>();
+            List<Teacher> arr = new List<Teacher>();
+            teachers = this.teacherRepo.getAllTeachersList();
+
+            ////re-initalizing each time because previous are saved by reference
+            Teacher tea;
+            foreach (Teacher t in teachers)
+            {
+                tea = new Teacher(t.Id, t.name, t.email, t.password, t.gender);
+                arr.Add(tea);
+            }
+            return Json(arr, JsonRequestBehavior.AllowGet);
+        }
+    }
+}
