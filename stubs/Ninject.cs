@@ -1,0 +1,179 @@
+//// Stand-in for Ninject, Ninject.Web.Common and Ninject.MVC5, which NuGet does not serve here: only
+//// the members that NinjectWebCommon calls. The kernel gives a bound type its binding and builds an
+//// unbound class through its constructor, each parameter taken from the kernel; the Bootstrapper
+//// makes the kernel MVC's dependency resolver, so that MVC builds the controllers through it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Web;
+using System.Web.Mvc;
+using Ninject.Syntax;
+
+namespace Ninject
+{
+    public interface IKernel : IDisposable
+    {
+        IBindingToSyntax<T> Bind<T>();
+        object Get(Type service);
+        IEnumerable<object> GetAll(Type service);
+    }
+
+    public class StandardKernel : IKernel
+    {
+        private Dictionary<Type, List<Func<object>>> bindings = new Dictionary<Type, List<Func<object>>>();
+
+        public IBindingToSyntax<T> Bind<T>()
+        {
+            List<Func<object>> list = new List<Func<object>>();
+            this.bindings[typeof(T)] = list;
+            return new BindingToSyntax<T>(this, list);
+        }
+
+        ////the binding of the service, else the class built through its constructor, else null
+        public object Get(Type service)
+        {
+            List<Func<object>> list;
+            if (this.bindings.TryGetValue(service, out list) && list.Count > 0)
+            {
+                return list[0]();
+            }
+            if (service.IsAbstract || service.IsInterface || service.IsArray || service.ContainsGenericParameters)
+            {
+                return null;
+            }
+            foreach (ConstructorInfo ctor in service.GetConstructors().OrderByDescending(c => c.GetParameters().Length))
+            {
+                ParameterInfo[] parameters = ctor.GetParameters();
+                if (parameters.Any(p => p.ParameterType == service))
+                {
+                    continue;
+                }
+                object[] args = parameters.Select(p => this.Get(p.ParameterType)).ToArray();
+                if (!args.Contains(null))
+                {
+                    return ctor.Invoke(args);
+                }
+            }
+            return null;
+        }
+
+        public IEnumerable<object> GetAll(Type service)
+        {
+            List<Func<object>> list;
+            if (this.bindings.TryGetValue(service, out list))
+            {
+                return list.Select(create => create()).ToList();
+            }
+            return Enumerable.Empty<object>();
+        }
+
+        public void Dispose()
+        {
+            this.bindings.Clear();
+        }
+    }
+}
+
+namespace Ninject.Syntax
+{
+    public interface IBindingToSyntax<T>
+    {
+        void To<TImplementation>() where TImplementation : T;
+        void ToMethod(Func<IKernel, T> method);
+    }
+
+    internal class BindingToSyntax<T> : IBindingToSyntax<T>
+    {
+        private IKernel kernel;
+        private List<Func<object>> list;
+
+        public BindingToSyntax(IKernel kernel, List<Func<object>> list)
+        {
+            this.kernel = kernel;
+            this.list = list;
+        }
+
+        public void To<TImplementation>() where TImplementation : T
+        {
+            this.list.Add(() => this.kernel.Get(typeof(TImplementation)));
+        }
+
+        public void ToMethod(Func<IKernel, T> method)
+        {
+            this.list.Add(() => method(this.kernel));
+        }
+    }
+}
+
+namespace Ninject.Modules
+{
+}
+
+namespace Ninject.Web.Common
+{
+    public class Bootstrapper
+    {
+        private static IKernel kernelInstance;
+
+        public IKernel Kernel
+        {
+            get { return kernelInstance; }
+        }
+
+        public void Initialize(Func<IKernel> createKernelCallback)
+        {
+            kernelInstance = createKernelCallback();
+            DependencyResolver.SetResolver(kernelInstance.Get, kernelInstance.GetAll);
+        }
+
+        public void ShutDown()
+        {
+            if (kernelInstance != null)
+            {
+                kernelInstance.Dispose();
+                kernelInstance = null;
+            }
+        }
+    }
+
+    ////hands each HttpApplication to the kernel's IHttpModule bindings
+    public class NinjectHttpModule : IHttpModule
+    {
+        public void Init(HttpApplication context)
+        {
+            foreach (IHttpModule module in new Bootstrapper().Kernel.GetAll(typeof(IHttpModule)))
+            {
+                module.Init(context);
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    ////nothing here is scoped to a request, so there is nothing to release at its end
+    public class OnePerRequestHttpModule : IHttpModule
+    {
+        public void Init(HttpApplication context)
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    ////nothing here is injected into the HttpApplication
+    public class HttpApplicationInitializationHttpModule : IHttpModule
+    {
+        public void Init(HttpApplication context)
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
