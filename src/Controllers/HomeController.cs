@@ -46,7 +46,7 @@ namespace velmeLio.Controllers
                 }
                 else
                 {
-                    return View("~/Views/Home/index.cshtml");
+                    return View("~/Views/Home/Index.cshtml");
                 }
             }
             else if (studentRepo.checkLogin(eMail, passW))
@@ -58,7 +58,7 @@ namespace velmeLio.Controllers
                 }
                 else
                 {
-                    return View("~/Views/Home/index.cshtml");
+                    return View("~/Views/Home/Index.cshtml");
                 }
             }
             else if (eMail == "admin@university.example" && passW == "ADMIN_PASSWORD_PLACEHOLDER")
@@ -67,7 +67,7 @@ namespace velmeLio.Controllers
             }
             else
             {
-                return View("~/Views/Home/index.cshtml");
+                return View("~/Views/Home/Index.cshtml");
             }
 
         }
