@@ -1,7 +1,6 @@
 #!/usr/bin/env bash
 # Installs what is missing, starts PostgreSQL with the site's database, builds the site and serves it
-# with fastcgi-mono-server4 behind nginx on http://127.0.0.1:$PORT/ (8080 by default).
-# Returns once the site answers; `bash stop.sh` stops what it started.
+# with fastcgi-mono-server4 behind nginx on http://127.0.0.1:$PORT/; returns once the site answers.
 set -e
 cd "$(dirname "$0")"
 PORT=${PORT:-8080}
@@ -26,5 +25,5 @@ for i in $(seq 120); do
     curl -sf -o /dev/null "http://127.0.0.1:$PORT/" && echo "velmeLio is up on http://127.0.0.1:$PORT/" && exit 0
     sleep 1
 done
-echo "the site did not answer; see run/fastcgi.log and run/nginx.log" >&2
+echo "no answer: see run/*.log" >&2
 exit 1

@@ -14,7 +14,7 @@ namespace Ninject
 {
     public interface IKernel : IDisposable
     {
-        IBindingToSyntax<T> Bind<T>();
+        BindingToSyntax<T> Bind<T>();
         object Get(Type service);
         IEnumerable<object> GetAll(Type service);
     }
@@ -23,7 +23,7 @@ namespace Ninject
     {
         private Dictionary<Type, List<Func<object>>> bindings = new Dictionary<Type, List<Func<object>>>();
 
-        public IBindingToSyntax<T> Bind<T>()
+        public BindingToSyntax<T> Bind<T>()
         {
             List<Func<object>> list = new List<Func<object>>();
             this.bindings[typeof(T)] = list;
@@ -33,23 +33,14 @@ namespace Ninject
         ////the binding of the service, else the class built through its constructor, else null
         public object Get(Type service)
         {
-            List<Func<object>> list;
-            if (this.bindings.TryGetValue(service, out list) && list.Count > 0)
+            object bound = this.GetAll(service).FirstOrDefault();
+            if (bound != null || service.IsAbstract || service.ContainsGenericParameters)
             {
-                return list[0]();
-            }
-            if (service.IsAbstract || service.IsInterface || service.IsArray || service.ContainsGenericParameters)
-            {
-                return null;
+                return bound;
             }
             foreach (ConstructorInfo ctor in service.GetConstructors().OrderByDescending(c => c.GetParameters().Length))
             {
-                ParameterInfo[] parameters = ctor.GetParameters();
-                if (parameters.Any(p => p.ParameterType == service))
-                {
-                    continue;
-                }
-                object[] args = parameters.Select(p => this.Get(p.ParameterType)).ToArray();
+                object[] args = ctor.GetParameters().Select(p => this.Get(p.ParameterType)).ToArray();
                 if (!args.Contains(null))
                 {
                     return ctor.Invoke(args);
@@ -61,11 +52,8 @@ namespace Ninject
         public IEnumerable<object> GetAll(Type service)
         {
             List<Func<object>> list;
-            if (this.bindings.TryGetValue(service, out list))
-            {
-                return list.Select(create => create()).ToList();
-            }
-            return Enumerable.Empty<object>();
+            this.bindings.TryGetValue(service, out list);
+            return (list ?? new List<Func<object>>()).Select(create => create()).ToList();
         }
 
         public void Dispose()
@@ -77,13 +65,7 @@ namespace Ninject
 
 namespace Ninject.Syntax
 {
-    public interface IBindingToSyntax<T>
-    {
-        void To<TImplementation>() where TImplementation : T;
-        void ToMethod(Func<IKernel, T> method);
-    }
-
-    internal class BindingToSyntax<T> : IBindingToSyntax<T>
+    public class BindingToSyntax<T>
     {
         private IKernel kernel;
         private List<Func<object>> list;

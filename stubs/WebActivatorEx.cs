@@ -1,6 +1,6 @@
-//// Stand-in for the WebActivatorEx library, which NuGet does not serve here: only the attributes
-//// that NinjectWebCommon puts on the assembly. Before the application starts it calls every start
-//// method so named; when the application's domain unloads, every shutdown method.
+//// Stand-in for the WebActivatorEx library, which NuGet does not serve here: the two attributes that
+//// NinjectWebCommon puts on the assembly. Before the application starts, every start method so named
+//// is called; when the application's domain unloads, every shutdown method.
 using System;
 using System.Reflection;
 
@@ -10,19 +10,12 @@ namespace WebActivatorEx
 {
     public abstract class BaseActivationMethodAttribute : Attribute
     {
-        private Type type;
-        private string methodName;
-
         protected BaseActivationMethodAttribute(Type type, string methodName)
         {
-            this.type = type;
-            this.methodName = methodName;
+            this.Method = type.GetMethod(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
         }
 
-        public void InvokeMethod()
-        {
-            this.type.GetMethod(this.methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
-        }
+        public MethodInfo Method { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
@@ -45,18 +38,16 @@ namespace WebActivatorEx
     {
         public static void Run()
         {
-            Assembly site = typeof(ActivationManager).Assembly;
-            foreach (PreApplicationStartMethodAttribute start in site.GetCustomAttributes(typeof(PreApplicationStartMethodAttribute), false))
+            invoke<PreApplicationStartMethodAttribute>();
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => invoke<ApplicationShutdownMethodAttribute>();
+        }
+
+        private static void invoke<T>() where T : BaseActivationMethodAttribute
+        {
+            foreach (T attribute in typeof(ActivationManager).Assembly.GetCustomAttributes(typeof(T), false))
             {
-                start.InvokeMethod();
+                attribute.Method.Invoke(null, null);
             }
-            AppDomain.CurrentDomain.DomainUnload += (sender, e) =>
-            {
-                foreach (ApplicationShutdownMethodAttribute stop in site.GetCustomAttributes(typeof(ApplicationShutdownMethodAttribute), false))
-                {
-                    stop.InvokeMethod();
-                }
-            };
         }
     }
 }

@@ -41,7 +41,7 @@ namespace velmeLio.Models
 
         public List<Student> getAllStudentsList()
         {
-            return this.entityDb.query("SELECT id, name, email, password FROM student ORDER BY id", readStudent);
+            return this.entityDb.query("SELECT id, name, email, password FROM student", readStudent);
         }
     }
 }

@@ -34,19 +34,19 @@ namespace velmeLio.Models
 
         public List<Folder> getTeacherFolders(int id)
         {
-            return this.entityDb.query("SELECT id, name FROM folder WHERE teacherid = @p0 ORDER BY id",
+            return this.entityDb.query("SELECT id, name FROM folder WHERE teacherid = @p0",
                 r => new Folder { Id = r.GetInt32(0), name = r[1] as string, teacherId = id }, id);
         }
 
         public List<teacherFile> getTeacherFiles(int id)
         {
-            return this.entityDb.query("SELECT id, name, contenttype, folderid FROM teacherfile WHERE teacherid = @p0 ORDER BY id",
+            return this.entityDb.query("SELECT id, name, contenttype, folderid FROM teacherfile WHERE teacherid = @p0",
                 r => new teacherFile { Id = r.GetInt32(0), name = r[1] as string, contentType = r[2] as string, folderId = r.GetInt32(3), teacherId = id }, id);
         }
 
         public List<Teacher> getAllTeachersList()
         {
-            return this.entityDb.query("SELECT id, name, email, password, gender FROM teacher ORDER BY id", readTeacher);
+            return this.entityDb.query("SELECT id, name, email, password, gender FROM teacher", readTeacher);
         }
 
         public bool uploadFile(HttpPostedFileBase file, int id, int folderId)
