@@ -1,6 +1,5 @@
 #!/usr/bin/env bash
-# Installs what is missing, starts PostgreSQL with the site's database, builds the site and serves it
-# with fastcgi-mono-server4 behind nginx on http://127.0.0.1:$PORT/; returns once the site answers.
+# Installs what is missing, starts PostgreSQL, builds the site and serves it on http://127.0.0.1:$PORT/.
 set -e
 cd "$(dirname "$0")"
 PORT=${PORT:-8080}

@@ -1,5 +1,4 @@
 #!/usr/bin/env bash
-# Builds and starts the site, runs the tests against it, then stops it.
 cd "$(dirname "$0")"
 bash start.sh || exit 1
 dotnet test tests

@@ -1,7 +1,5 @@
-//// Stand-in for Ninject, Ninject.Web.Common and Ninject.MVC5, which NuGet does not serve here: only
-//// the members that NinjectWebCommon calls. The kernel gives a bound type its binding and builds an
-//// unbound class through its constructor, each parameter taken from the kernel; the Bootstrapper
-//// makes the kernel MVC's dependency resolver, so that MVC builds the controllers through it.
+//// Stand-in for Ninject, Ninject.Web.Common and Ninject.MVC5 (not served by NuGet here): the members
+//// NinjectWebCommon calls; the kernel becomes MVC's dependency resolver and builds the controllers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +28,7 @@ namespace Ninject
             return new BindingToSyntax<T>(this, list);
         }
 
-        ////the binding of the service, else the class built through its constructor, else null
+        ////the binding, else the class built through its constructor, else null
         public object Get(Type service)
         {
             object bound = this.GetAll(service).FirstOrDefault();
@@ -119,7 +117,7 @@ namespace Ninject.Web.Common
         }
     }
 
-    ////hands each HttpApplication to the kernel's IHttpModule bindings
+    ////hands the application to the kernel's IHttpModule bindings
     public class NinjectHttpModule : IHttpModule
     {
         public void Init(HttpApplication context)
@@ -135,7 +133,7 @@ namespace Ninject.Web.Common
         }
     }
 
-    ////nothing here is scoped to a request, so there is nothing to release at its end
+    ////nothing here is scoped to a request
     public class OnePerRequestHttpModule : IHttpModule
     {
         public void Init(HttpApplication context)

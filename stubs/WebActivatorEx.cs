@@ -1,6 +1,5 @@
-//// Stand-in for the WebActivatorEx library, which NuGet does not serve here: the two attributes that
-//// NinjectWebCommon puts on the assembly. Before the application starts, every start method so named
-//// is called; when the application's domain unloads, every shutdown method.
+//// Stand-in for WebActivatorEx (not served by NuGet here): runs the start methods before the
+//// application starts and the shutdown methods when its domain unloads.
 using System;
 using System.Reflection;
 

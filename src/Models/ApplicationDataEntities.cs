@@ -5,10 +5,7 @@ using Npgsql;
 
 namespace velmeLio.Models
 {
-    /// <summary>
-    /// The link to the database named by the connection string ApplicationDataEntities in Web.config.
-    /// Creating it opens nothing: each call opens its own connection and closes it again.
-    /// </summary>
+    ////each call opens its own connection to the database and closes it again
     public class ApplicationDataEntities
     {
         private string connectionString = ConfigurationManager.ConnectionStrings["ApplicationDataEntities"].ConnectionString;

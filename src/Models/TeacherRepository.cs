@@ -35,13 +35,13 @@ namespace velmeLio.Models
         public List<Folder> getTeacherFolders(int id)
         {
             return this.entityDb.query("SELECT id, name FROM folder WHERE teacherid = @p0",
-                r => new Folder { Id = r.GetInt32(0), name = r[1] as string, teacherId = id }, id);
+                r => new Folder { Id = r.GetInt32(0), name = r[1] as string }, id);
         }
 
         public List<teacherFile> getTeacherFiles(int id)
         {
-            return this.entityDb.query("SELECT id, name, contenttype, folderid FROM teacherfile WHERE teacherid = @p0",
-                r => new teacherFile { Id = r.GetInt32(0), name = r[1] as string, contentType = r[2] as string, folderId = r.GetInt32(3), teacherId = id }, id);
+            return this.entityDb.query("SELECT id, name, folderid FROM teacherfile WHERE teacherid = @p0",
+                r => new teacherFile { Id = r.GetInt32(0), name = r[1] as string, folderId = r.GetInt32(2) }, id);
         }
 
         public List<Teacher> getAllTeachersList()
@@ -77,7 +77,7 @@ namespace velmeLio.Models
                 teacherObj.name, teacherObj.email, teacherObj.password, teacherObj.gender) == 1;
         }
 
-        ////the teacher's folders and files go with the teacher (ON DELETE CASCADE in schema.sql)
+        ////the folders and files go too (ON DELETE CASCADE)
         public void DeleteTeacher(int id)
         {
             this.entityDb.execute("DELETE FROM teacher WHERE id = @p0", id);
@@ -88,7 +88,7 @@ namespace velmeLio.Models
             this.entityDb.execute("INSERT INTO folder (name, teacherid) VALUES (@p0, @p1)", folder.name, folder.teacherId);
         }
 
-        ////the files in the folder go with it (ON DELETE CASCADE in schema.sql)
+        ////the files go too (ON DELETE CASCADE)
         public void deleteFolder(int folderId)
         {
             this.entityDb.execute("DELETE FROM folder WHERE id = @p0", folderId);

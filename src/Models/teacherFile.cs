@@ -4,8 +4,6 @@ namespace velmeLio.Models
     {
         public int Id { get; set; }
         public string name { get; set; }
-        public string contentType { get; set; }
         public int folderId { get; set; }
-        public int teacherId { get; set; }
     }
 }
