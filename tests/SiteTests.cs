@@ -1,4 +1,4 @@
-//// Drives the started site over HTTP; its base URL is VELMELIO_URL (http://127.0.0.1:8080 by default).
+//// Drives the started site at VELMELIO_URL (http://127.0.0.1:8080 by default).
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -8,6 +8,7 @@ public class SiteTests
     {
         BaseAddress = new Uri(Environment.GetEnvironmentVariable("VELMELIO_URL") ?? "http://127.0.0.1:8080")
     };
+    static readonly HttpClient anonymous = new HttpClient { BaseAddress = http.BaseAddress };
     readonly string run = Guid.NewGuid().ToString("N").Substring(0, 10);
 
     static HttpResponseMessage Post(string url, params string[] form) =>
@@ -16,6 +17,8 @@ public class SiteTests
     static string Get(string url) => http.GetAsync(url).Result.Content.ReadAsStringAsync().Result;
 
     static string Login(string email, string pass) => Post("/Home/loginCheck", "email", email, "pass", pass).Headers.Location?.OriginalString;
+
+    static void Admin() => Login("admin@university.example", "ADMIN_PASSWORD_PLACEHOLDER");
 
     static string Find(string text, string pattern) => Regex.Match(text, pattern).Groups[1].Value;
 
@@ -42,8 +45,9 @@ public class SiteTests
     public void RegisteredNamesComeBackTitleCased()
     {
         Register("/Home", "lovelace");
+        Admin();
         Assert.Contains("\"name\":\"Ada Lovelace\",\"email\":\"t" + run, Get("/Admin/getAllTeachers"));
-        Assert.Contains("\"name\":\"Alan Lovelace\",\"email\":\"s" + run, Get("/Admin/getAllStudents"));
+        Assert.Contains("\"name\":\"Alan Lovelace\",\"email\":\"s" + run + "\",\"password\":null", Get("/Admin/getAllStudents"));
     }
 
     [Fact]
@@ -51,8 +55,10 @@ public class SiteTests
     {
         Register("/Home", "x");
         Assert.Matches(@"^/teacher/teacher/\d+$", Login("t" + run, "pw"));
-        Assert.Matches(@"^/Student/studentAllTeachers/\d+$", Login("s" + run, "pw"));
+        string student = Login("s" + run, "pw");
+        Assert.Matches(@"^/Student/studentAllTeachers/\d+$", student);
         Assert.Contains("<h1>Ada X</h1>", Get(Login("t" + run, "pw")));
+        Assert.DoesNotContain("Alan X", Get(student));
         Assert.Contains("<h1>Alan X</h1>", Get(Login("s" + run, "pw")));
         Assert.Contains("<h1>Admin</h1>", Get(Login("admin@university.example", "ADMIN_PASSWORD_PLACEHOLDER")));
         Assert.Contains("/Home/loginCheck", Post("/Home/loginCheck", "email", "t" + run, "pass", "wrong").Content.ReadAsStringAsync().Result);
@@ -61,10 +67,13 @@ public class SiteTests
     [Fact]
     public void AdminAddsAndDeletesAccounts()
     {
+        Admin();
         Register("/Admin", "x");
-        Assert.Contains("(t" + run + ")", Get("/Admin/Admin"));
         string manage = Get("/Admin/Manage");
-        Get(Find(manage, @"\(t" + run + @"\) <a href=""(/Admin/DeleteTeacher/\d+)"));
+        string deleteTeacher = Find(manage, @"\(t" + run + @"\) <a href=""(/Admin/DeleteTeacher/\d+)");
+        anonymous.GetStringAsync(deleteTeacher).Wait();
+        Assert.Contains("(t" + run + ")", Get("/Admin/Admin"));
+        Get(deleteTeacher);
         Get(Find(manage, @"\(s" + run + @"\) <a href=""(/Admin/DeleteStudent/\d+)"));
         Assert.DoesNotContain(run, Get("/Admin/Admin"));
     }
@@ -73,6 +82,7 @@ public class SiteTests
     public void EmailChecksAndNameSearches()
     {
         Register("/Home", run);
+        Admin();
         foreach (string kind in new[] { "Teacher", "Student" })
         {
             Assert.Equal("\"*NOT AVAILABLE\"", Get("/Admin/checkEmail" + kind + "?input=admin@university.example"));
@@ -91,6 +101,8 @@ public class SiteTests
         string fileId = Find(page, @"fileId=(\d+)");
         Assert.Contains("notes.bin", Get("/Student/teacherViewStudent?id=" + id + "&stId=" + Find(Login("s" + run, "pw"), @"(\d+)$")));
         Assert.Equal(bytes, http.GetByteArrayAsync("/Student/FileDownload?fileId=" + fileId).Result);
+        Assert.DoesNotContain("notes.bin", anonymous.GetStringAsync("/teacher/teacher/" + id).Result);
+        Login("t" + run, "pw");
         Get("/teacher/deleteFile?id=" + id + "&fileId=" + fileId);
         Assert.DoesNotContain("notes.bin", Get("/teacher/teacher/" + id));
         Get("/teacher/deleteFolder?id=" + id + "&folderId=" + Find(page, @"folderId=(\d+)"));
@@ -101,6 +113,7 @@ public class SiteTests
     public void DeletingTeacherTakesItsFiles()
     {
         var (page, id) = TeacherWithFile(new byte[] { 7 });
+        Admin();
         Get("/Admin/DeleteTeacher/" + id);
         Assert.Empty(http.GetByteArrayAsync("/Student/FileDownload?fileId=" + Find(page, @"fileId=(\d+)")).Result);
     }

@@ -10,6 +10,7 @@ using Ninject.Syntax;
 
 namespace velmeLio.Controllers
 {
+    [Authorize(Users = "admin")]
     public class AdminController : Controller
     {
         IteacherRepository teacherRepo;
@@ -46,7 +47,7 @@ namespace velmeLio.Controllers
             String tGender = Request.Form["Gender"];
             ////make the Name in TitleCase
             TextInfo info = new CultureInfo("en-US", false).TextInfo;
-            tName = info.ToTitleCase(tName);
+            tName = info.ToTitleCase(info.ToLower(tName));
             teach.name = tName;
             teach.email = tEmail;
             teach.password = tPass;
@@ -65,7 +66,7 @@ namespace velmeLio.Controllers
             String sPass = Request["InputPassS"];
             ////make the Name in TitleCase
             TextInfo info = new CultureInfo("en-US", false).TextInfo;
-            sName = info.ToTitleCase(sName);
+            sName = info.ToTitleCase(info.ToLower(sName));
             stud.name = sName;
             stud.email = sEmail;
             stud.password = sPass;
@@ -153,7 +154,7 @@ namespace velmeLio.Controllers
             {
                 if (t.name == name)
                 {
-                    Teacher tea = new Teacher(t.Id, t.name, t.email, t.password, t.gender);
+                    Teacher tea = new Teacher(t.Id, t.name, t.email, null, t.gender);
                     mine.Add(tea);
                 }
             }
@@ -177,7 +178,7 @@ namespace velmeLio.Controllers
             {
                 if (t.name == name)
                 {
-                    Student tea = new Student(t.Id, t.name, t.email, t.password);
+                    Student tea = new Student(t.Id, t.name, t.email, null);
                     mine.Add(tea);
                 }
             }
@@ -195,7 +196,7 @@ namespace velmeLio.Controllers
             Student stuD;
             foreach (Student s in students)
             {
-                stuD = new Student(s.Id, s.name, s.email, s.password);
+                stuD = new Student(s.Id, s.name, s.email, null);
                 arr.Add(stuD);
             }
             return Json(arr, JsonRequestBehavior.AllowGet);         
@@ -211,7 +212,7 @@ namespace velmeLio.Controllers
             Teacher tea;
             foreach (Teacher t in teachers)
             {
-                tea = new Teacher(t.Id, t.name, t.email, t.password, t.gender);
+                tea = new Teacher(t.Id, t.name, t.email, null, t.gender);
                 arr.Add(tea);
             }
             return Json(arr, JsonRequestBehavior.AllowGet);

@@ -1,6 +1,8 @@
 using velmeLio.Models;
 using System.Web.Mvc;
 using System.Globalization;
+using System.Configuration;
+using System.Web.Security;
 
 using Ninject;
 using Ninject.Modules;
@@ -42,6 +44,7 @@ namespace velmeLio.Controllers
                 int id = teacherRepo.getUserId(eMail, passW);
                 if (id != 0)
                 {
+                    FormsAuthentication.SetAuthCookie("teacher" + id, false);
                     return RedirectToAction("teacher", "teacher", new { Id = id });
                 }
                 else
@@ -54,6 +57,7 @@ namespace velmeLio.Controllers
                 int id = studentRepo.getUserId(eMail, passW);
                 if (id != 0)
                 {
+                    FormsAuthentication.SetAuthCookie("student" + id, false);
                     return RedirectToAction("studentAllTeachers", "Student", new { Id = id });
                 }
                 else
@@ -61,8 +65,9 @@ namespace velmeLio.Controllers
                     return View("~/Views/Home/Index.cshtml");
                 }
             }
-            else if (eMail == "admin@university.example" && passW == "ADMIN_PASSWORD_PLACEHOLDER")
+            else if (eMail == "admin@university.example" && passW == ConfigurationManager.AppSettings["adminPassword"])
             {
+                FormsAuthentication.SetAuthCookie("admin", false);
                 return RedirectToAction("Admin", "Admin");
             }
             else
@@ -82,7 +87,7 @@ namespace velmeLio.Controllers
             string tGender = Request.Form["Gender"];
             ////make the Name in TitleCase
             TextInfo info = new CultureInfo("en-US", false).TextInfo;
-            tName = info.ToTitleCase(tName);
+            tName = info.ToTitleCase(info.ToLower(tName));
             teach.name = tName;
             teach.email = tEmail;
             teach.password = tPass;
@@ -100,7 +105,7 @@ namespace velmeLio.Controllers
             string sPass = Request["InputPassS"];
             ////make the Name in TitleCase
             TextInfo info = new CultureInfo("en-US", false).TextInfo;
-            sName = info.ToTitleCase(sName);
+            sName = info.ToTitleCase(info.ToLower(sName));
             stud.name = sName;
             stud.email = sEmail;
             stud.password = sPass;

@@ -30,6 +30,10 @@ namespace velmeLio.Controllers
 
         public ActionResult teacherViewStudent(int id, int stId)
         {
+            if (User.Identity.Name != "student" + stId)
+            {
+                return new HttpUnauthorizedResult();
+            }
             Teacher teach = this.teacherRepo.getTeacherObj(id);
             ViewBag.Folders = this.teacherRepo.getTeacherFolders(id);
             ViewBag.Files = this.teacherRepo.getTeacherFiles(id);
@@ -39,12 +43,17 @@ namespace velmeLio.Controllers
 
         public ActionResult studentAllTeachers(int id)
         {
+            if (User.Identity.Name != "student" + id)
+            {
+                return new HttpUnauthorizedResult();
+            }
             Student stud = this.studentRepo.getStudentObj(id);
             ViewBag.Teachers = this.teacherRepo.getAllTeachersList();
             return View(stud);
         }
 
         ////Download will be called from here through the TeacherRepository Class
+        [Authorize]
         public FileResult FileDownload(int fileId)
         {
             return this.teacherRepo.FileDownload(fileId);

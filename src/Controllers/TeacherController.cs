@@ -13,6 +13,15 @@ namespace velmeLio.Controllers
             this.teacherRepo = repoT;
         }
 
+        ////only the teacher logged in acts for the id
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            if (User.Identity.Name != "teacher" + filterContext.ActionParameters["id"])
+            {
+                filterContext.Result = new HttpUnauthorizedResult();
+            }
+        }
+
         ////main page of the teacher with the folders and files
         public ActionResult teacher(int id)
         {
