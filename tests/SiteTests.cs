@@ -18,7 +18,7 @@ public class SiteTests
 
     static string Login(string email, string pass) => Post("/Home/loginCheck", "email", email, "pass", pass).Headers.Location?.OriginalString;
 
-    static void Admin() => Login("admin@university.example", "ADMIN_PASSWORD_PLACEHOLDER");
+    static string Admin() => Login("admin@university.example", "ADMIN_PASSWORD_PLACEHOLDER");
 
     static string Find(string text, string pattern) => Regex.Match(text, pattern).Groups[1].Value;
 
@@ -60,7 +60,7 @@ public class SiteTests
         Assert.Contains("<h1>Ada X</h1>", Get(Login("t" + run, "pw")));
         Assert.DoesNotContain("Alan X", Get(student));
         Assert.Contains("<h1>Alan X</h1>", Get(Login("s" + run, "pw")));
-        Assert.Contains("<h1>Admin</h1>", Get(Login("admin@university.example", "ADMIN_PASSWORD_PLACEHOLDER")));
+        Assert.Contains("<h1>Admin</h1>", Get(Admin()));
         Assert.Contains("/Home/loginCheck", Post("/Home/loginCheck", "email", "t" + run, "pass", "wrong").Content.ReadAsStringAsync().Result);
     }
 
