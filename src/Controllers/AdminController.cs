@@ -97,19 +97,15 @@ namespace velmeLio.Controllers
             }
             else
             {
-                string msg;
-                List<Teacher> jay = new List<Teacher>();
-                jay = this.teacherRepo.getAllTeachersList();
-                foreach (Teacher t in jay)
+                List<Teacher> teachers = this.teacherRepo.getAllTeachersList();
+                foreach (Teacher t in teachers)
                 {
                     if (t.email == input)
                     {
-                        msg = "*NOT AVAILABLE";
-                        return Json(msg, JsonRequestBehavior.AllowGet);
+                        return Json("*NOT AVAILABLE", JsonRequestBehavior.AllowGet);
                     }
                 }
-                msg = "*AVAILABLE";
-                return Json(msg, JsonRequestBehavior.AllowGet);
+                return Json("*AVAILABLE", JsonRequestBehavior.AllowGet);
             }
         }
         
@@ -122,19 +118,15 @@ namespace velmeLio.Controllers
             }
             else
             {
-                string msg;
-                List<Student> jay = new List<Student>();
-                jay = this.studentRepo.getAllStudentsList();
-                foreach (Student s in jay)
+                List<Student> students = this.studentRepo.getAllStudentsList();
+                foreach (Student s in students)
                 {
                     if (s.email == input)
                     {
-                        msg = "*NOT AVAILABLE";
-                        return Json(msg, JsonRequestBehavior.AllowGet);
+                        return Json("*NOT AVAILABLE", JsonRequestBehavior.AllowGet);
                     }
                 }
-                msg = "*AVAILABLE";
-                return Json(msg, JsonRequestBehavior.AllowGet);
+                return Json("*AVAILABLE", JsonRequestBehavior.AllowGet);
             }
         }
 
@@ -145,21 +137,19 @@ namespace velmeLio.Controllers
             ////make the Name in TitleCase
             name = info.ToLower(name);
             name = info.ToTitleCase(name);
-            List<Teacher> jay = new List<Teacher>();
-            List<Teacher> mine = new List<Teacher>();
+            List<Teacher> matches = new List<Teacher>();
             ////get teacher's details
-            jay = this.teacherRepo.getAllTeachersList();
+            List<Teacher> teachers = this.teacherRepo.getAllTeachersList();
             ////find exact match against name
-            foreach (Teacher t in jay)
+            foreach (Teacher t in teachers)
             {
                 if (t.name == name)
                 {
-                    Teacher tea = new Teacher(t.Id, t.name, t.email, null, t.gender);
-                    mine.Add(tea);
+                    matches.Add(new Teacher(t.Id, t.name, t.email, null, t.gender));
                 }
             }
             ////return them in Json format
-            return Json(mine, JsonRequestBehavior.AllowGet);
+            return Json(matches, JsonRequestBehavior.AllowGet);
         }
 
         ////get students by name
@@ -169,44 +159,40 @@ namespace velmeLio.Controllers
             ////make the Name in TitleCase
             name = info.ToLower(name);
             name = info.ToTitleCase(name);
-            List<Student> jay = new List<Student>();
-            List<Student> mine = new List<Student>();
+            List<Student> matches = new List<Student>();
             ////get student's details
-            jay = this.studentRepo.getAllStudentsList();
+            List<Student> students = this.studentRepo.getAllStudentsList();
             ////find exact match against name
-            foreach (Student t in jay)
+            foreach (Student s in students)
             {
-                if (t.name == name)
+                if (s.name == name)
                 {
-                    Student tea = new Student(t.Id, t.name, t.email, null);
-                    mine.Add(tea);
+                    matches.Add(new Student(s.Id, s.name, s.email, null));
                 }
             }
             ////return them in Json format
-            return Json(mine, JsonRequestBehavior.AllowGet);
+            return Json(matches, JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult getAllStudents()
         {
-            List<Student> students = new List<Student>();
+            List<Student> students = this.studentRepo.getAllStudentsList();
             List<Student> arr = new List<Student>();
-            students = this.studentRepo.getAllStudentsList();
 
             ////re-initalizing each time because previous are saved by reference
-            Student stuD;
+            Student stud;
             foreach (Student s in students)
             {
-                stuD = new Student(s.Id, s.name, s.email, null);
-                arr.Add(stuD);
+                stud = new Student(s.Id, s.name, s.email, null);
+                arr.Add(stud);
             }
             return Json(arr, JsonRequestBehavior.AllowGet);         
         }
 
         public JsonResult getAllTeachers()
         {
-            List<Teacher> teachers = new List<Teacher>();
+            List<Teacher> teachers = this.teacherRepo.getAllTeachersList();
             List<Teacher> arr = new List<Teacher>();
-            teachers = this.teacherRepo.getAllTeachersList();
 
             ////re-initalizing each time because previous are saved by reference
             Teacher tea;
